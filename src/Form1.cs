@@ -41,9 +41,7 @@ namespace mdb2MySql
 			Controls.AddRange(new Control[] { src, table, btn });
 		}
 
-		/// <summary>
-		/// Gives the number of rows copied, or -1 when a connection fails.
-		/// </summary>
+		/// <summary>Gives the number of rows copied, or -1 when a connection fails.</summary>
 		public static int convert(string src, string table)
 		{
 			string sql = "SELECT * FROM " + table;

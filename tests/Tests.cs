@@ -72,6 +72,12 @@ namespace mdb2MySql
 		}
 
 		[Fact]
+		public void startMakesControls()
+		{
+			Assert.Equal(3, new Form1().Controls.Count);
+		}
+
+		[Fact]
 		public void dbdateAndRmSharp()
 		{
 			Assert.Equal("#2020/01/31#", DbFunc.dbdate("2020/01/31"));
