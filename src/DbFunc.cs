@@ -114,19 +114,20 @@ namespace mdb2MySql
 			}
 		}
 
-		/// <summary>
-		/// Only the shared commands are disposed here; cn4lpg2 itself is not closed.
-		/// </summary>
 		public static void close4lpg2()
 		{
 			cmd1.Dispose();
 			cmd2.Dispose();
+			cn4lpg2.Close();
+			cn4lpg2.Dispose();
 		}
 
 		public static void close4lpg4()
 		{
 			cmd1.Dispose();
 			cmd2.Dispose();
+			cn4lpg4.Close();
+			cn4lpg4.Dispose();
 		}
 
 		public static void close4MySql()

@@ -41,7 +41,6 @@ namespace mdb2MySql
 			Controls.AddRange(new Control[] { src, table, btn });
 		}
 
-		/// <summary>Gives the number of rows copied, or -1 when a connection fails.</summary>
 		public static int convert(string src, string table)
 		{
 			string sql = "SELECT * FROM " + table;
@@ -49,7 +48,7 @@ namespace mdb2MySql
 			Action close = () => { };
 			switch (src)
 			{
-				case "lpg": if (DbFunc.open4lpg()) { DbFunc.createAdapter(sql); adpt = DbFunc.adpt1; } break;
+				case "lpg": if (DbFunc.open4lpg()) { DbFunc.createAdapter(sql); adpt = DbFunc.adpt1; close = DbFunc.cn4lpg.Close; } break;
 				case "lpg2": if (DbFunc.open4lpg2()) { DbFunc.createAdapter2(sql); adpt = DbFunc.adpt2; close = DbFunc.close4lpg2; } break;
 				case "lpg4": if (DbFunc.open4lpg4()) { DbFunc.createAdapter4(sql); adpt = DbFunc.adpt4; close = DbFunc.close4lpg4; } break;
 				case "hoan": if (DbFunc.open4hoan()) { DbFunc.createAdapter4hoan(sql); adpt = DbFunc.adpt4hoan; close = DbFunc.close4hoan; } break;

@@ -1,4 +1,4 @@
-// Stand-in for System.Data.OleDb off Windows: the "Data Source" of an Access connection string is opened as an SQLite file through Mono.Data.Sqlite.
+// Stand-in for System.Data.OleDb off Windows: opens an Access connection's "Data Source" as an SQLite file.
 using Mono.Data.Sqlite;
 
 namespace System.Data.OleDb

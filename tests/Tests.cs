@@ -30,17 +30,18 @@ namespace mdb2MySql
 		}
 
 		[Theory]
-		[InlineData("lpg", "cnStr")]
-		[InlineData("lpg2", "cnStr2")]
-		[InlineData("lpg4", "cnStr4")]
-		[InlineData("hoan", "cnStr4hoan")]
-		public void convertCopiesEachSource(string src, string field)
+		[InlineData("lpg", "cnStr", 0)]
+		[InlineData("lpg2", "cnStr2", 1)]
+		[InlineData("lpg4", "cnStr4", 2)]
+		[InlineData("hoan", "cnStr4hoan", 3)]
+		public void convertCopiesEachSource(string src, string field, int i)
 		{
 			string t = "t" + src;
 			typeof(Form1).GetField(field).SetValue(null, mdb("CREATE TABLE " + t + " (id INT, d DATETIME, s TEXT); INSERT INTO " + t + " VALUES (1, '2020-01-31 00:00:00', 'a'), (2, NULL, NULL)"));
 			my("DROP TABLE IF EXISTS " + t + "; CREATE TABLE " + t + " (id INT, d DATETIME, s VARCHAR(9))");
 			Assert.Equal(2, Form1.convert(src, t));
 			Assert.Equal(2, Form1.convert(src, t));
+			Assert.Equal(ConnectionState.Closed, new[] { DbFunc.cn4lpg, DbFunc.cn4lpg2, DbFunc.cn4lpg4, DbFunc.cn4hoan }[i].cn.State);
 			Assert.Equal("2 2020-01-31 00:00:00 1", my("SELECT CONCAT_WS(' ', COUNT(*), MAX(d), COUNT(s)) FROM " + t));
 		}
 
