@@ -198,12 +198,11 @@ namespace mdb2MySql
 		
 		/// <summary>
 		/// The builder registers itself with the adapter, so the adapter can generate insert,
-		/// update and delete commands from its select command even though the local variable is
-		/// never read.
+		/// update and delete commands from its select command.
 		/// </summary>
 		public static void cmbldr(OleDbDataAdapter adpt)
 		{
-			OleDbCommandBuilder cb = new OleDbCommandBuilder(adpt);
+			new OleDbCommandBuilder(adpt);
 		}
 	}
 }
